@@ -17,10 +17,8 @@ namespace yaz0enc
             if (!FileExists(file))
                 return;
 
-            // The output is opened before the input, so a missing or unreadable input after the
-            // existence check still leaves an empty or truncated .yaz0 file behind.
-            using (FileStream output = new FileStream(yaz0file, FileMode.Create))
             using (FileStream input = new FileStream(file, FileMode.Open))
+            using (FileStream output = new FileStream(yaz0file, FileMode.Create))
             {
                 byte[] data = new byte[input.Length];
                 input.Read(data, 0, data.Length);
