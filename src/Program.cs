@@ -17,7 +17,7 @@ namespace yaz0enc
             if (!FileExists(file))
                 return;
 
-            using (FileStream input = new FileStream(file, FileMode.Open))
+            using (FileStream input = new FileStream(file, FileMode.Open, FileAccess.Read))
             using (FileStream output = new FileStream(yaz0file, FileMode.Create))
             {
                 byte[] data = new byte[input.Length];
